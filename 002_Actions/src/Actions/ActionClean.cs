@@ -151,9 +151,9 @@ namespace Actions
 			base.Init();
 
 			//read the _DICTIONNARY
-			if (System.IO.File.Exists(System.IO.Path.GetDirectoryName(Application.ExecutablePath) + "\\" + _DICTIONNARY))
+			if (System.IO.File.Exists(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Application.ExecutablePath), _DICTIONNARY)))
 			{
-				System.IO.TextReader tr_data = new StreamReader(System.IO.Path.GetDirectoryName(Application.ExecutablePath) + "\\" + _DICTIONNARY);
+				System.IO.TextReader tr_data = new StreamReader(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Application.ExecutablePath), _DICTIONNARY));
 				try
 				{
 					string ps_data = "";

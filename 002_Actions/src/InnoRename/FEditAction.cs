@@ -7,7 +7,7 @@ using System.Resources;
 using Nevron.UI;
 using Nevron.GraphicsCore;
 using Nevron.UI.WinForm.Controls;
-using InnoRename.Actions;
+using Actions;
 
 namespace InnoRename
 {

@@ -11,10 +11,8 @@ namespace InnoRename {
 
   using Nevron.UI;
   using Nevron.UI.WinForm.Controls;
-  using Nevron.UI.WinForm.Shape;
 
   using Microsoft.Win32;
-  using UltraID3Lib;
   #endregion
 
   /// <summary>
