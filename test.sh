@@ -4,4 +4,4 @@ set -e
 cd "$(dirname "$0")"
 dotnet build InnoRename.sln
 cd tests/InnoRename.Tests/bin/Debug/net48
-xvfb-run -a mono xunit.console.exe InnoRename.Tests.dll
+xvfb-run -a mono xunit.console.exe InnoRename.Tests.dll -noshadow

@@ -399,15 +399,18 @@ namespace InnoRename
 
 		/// <summary>
 		/// Renames the files that the watcher found, with the actions of the run that goes on.
+		/// The watcher is paused only when there is work, as resuming it restarts its interval.
 		/// </summary>
 		internal void timerWatcher_Tick(object sender, EventArgs e)
 		{
 			object[] NewFiles;
-			_DirectoryWatcher.DirectoryWatcherPause();
 			lock (_DirectoryWatcher.NewFileList)
 			{
 				NewFiles = _DirectoryWatcher.NewFileList.ToArray();
 			}
+			if (NewFiles.Length == 0)
+				return;
+			_DirectoryWatcher.DirectoryWatcherPause();
 			foreach (string FileName in NewFiles)
 			{
 				_DirectoryWatcher.UpdateNewFileRenamed(RenameFile(FileName) ?? FileName);

@@ -1,0 +1,173 @@
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using Actions;
+using Xunit;
+using static InnoRename.Tests.Helpers;
+
+namespace InnoRename.Tests
+{
+	public class ActionsTests
+	{
+		public ActionsTests()
+		{
+			ReadConfiguration("en");
+		}
+
+		[Fact]
+		public void ChangeCaseUpperCasesTheName()
+		{
+			ActionChangeCase action = NewAction<ActionChangeCase>();
+			action.propCase = ActionChangeCase.CaseType.Upper;
+			Assert.Equal("MY FILE.TXT", Run(action, "my file.txt"));
+			AssertRoundTrip(action);
+		}
+
+		[Fact]
+		public void ChangeCaseRulesWorkOnWordsAndLetters()
+		{
+			ActionChangeCase action = NewAction<ActionChangeCase>();
+			action.propCase = ActionChangeCase.CaseType.WordFirstLetterUpper;
+			Assert.Equal("My File.Txt", Run(action, "my file.txt"));
+			action.propCase = ActionChangeCase.CaseType.CoWbOy;
+			Assert.Equal("Ab c", Run(action, "ab c"));
+			action.propCase = ActionChangeCase.CaseType.Invert;
+			Assert.Equal("aBc1", Run(action, "AbC1"));
+		}
+
+		[Fact]
+		public void InsertCounterStopsAtItsEnd()
+		{
+			ActionInsert action = NewAction<ActionInsert>();
+			action.propInsert = ActionInsert.InsertType.Counter;
+			action.propInsertCounterStep = 40;
+			action.Init();
+			Assert.Equal(new[] { "0a", "40a", "80a", "100a", "100a" }, Enumerable.Range(0, 5).Select(i => Run(action, "a")).ToArray());
+			AssertRoundTrip(action);
+		}
+
+		[Fact]
+		public void InsertAtACustomPositionIsClampedToTheLastCharacter()
+		{
+			ActionInsert action = NewAction<ActionInsert>();
+			action.propInsertString = "X";
+			action.propInsertPositionType = ActionInsert.InsertPositionType.CustomPosition;
+			action.propInsertPositionIndex = 2;
+			Assert.Equal("abXcd", Run(action, "abcd"));
+			action.propInsertPositionIndex = 10;
+			Assert.Equal("abcXd", Run(action, "abcd"));
+			AssertRoundTrip(action);
+		}
+
+		[Fact]
+		public void DeleteWorksInAPatternRangeAndByOccurrence()
+		{
+			ActionDelete action = NewAction<ActionDelete>();
+			action.propDelete = ActionDelete.DeleteType.String;
+			action.propDeleteString = "a";
+			action.propDeletePositionType = ActionDelete.DeletePositionType.AfterFirstPattern;
+			action.propDeletePositionPatternStart = "-";
+			Assert.Equal("banana-bnn", Run(action, "banana-banana"));
+			AssertRoundTrip(action);
+
+			action.propDeletePositionType = ActionDelete.DeletePositionType.Everywhere;
+			action.propDeleteOccurenceType = ActionDelete.DeleteOccurenceType.LastOccurence;
+			Assert.Equal("banan", Run(action, "banana"));
+			action.propDeleteOccurenceType = ActionDelete.DeleteOccurenceType.nFirstOccurence;
+			action.propDeleteOccurenceNumber = 2;
+			Assert.Equal("bnna", Run(action, "banana"));
+			AssertRoundTrip(action);
+		}
+
+		[Fact]
+		public void DeleteExtension()
+		{
+			ActionDelete action = NewAction<ActionDelete>();
+			action.propDelete = ActionDelete.DeleteType.Extension;
+			Assert.Equal("my.file", Run(action, "my.file.txt"));
+		}
+
+		[Fact]
+		public void CleanWithDefaultsUsesTheShippedDictionary()
+		{
+			ActionClean action = NewAction<ActionClean>();
+			action.Init();
+			Assert.Equal("The Big Movie", Run(action, "The.Big.Movie.(Director's cut).2003.DVDRip.XviD.avi"));
+			AssertRoundTrip(action);
+		}
+
+		[Fact]
+		public void RenameFromFileGivesTheNamesInOrderThenFalse()
+		{
+			string names = Path.Combine(NewFolder(), "names.txt");
+			File.WriteAllLines(names, new[] { "first.txt", "", " second.txt " });
+			ActionRenameFromFile action = NewAction<ActionRenameFromFile>();
+			action.propRenameFromFileExternalFileName = names;
+			action.Init();
+			Assert.Equal("first.txt", Run(action, "a"));
+			Assert.Equal("second.txt", Run(action, "b"));
+			string name = "c";
+			Assert.False(action.Execute(ref name));
+			AssertRoundTrip(action);
+		}
+
+		[Fact]
+		public void InsertFromMP3TagReadsTheTagAndTheFrame()
+		{
+			// One second of silent MPEG-1 Layer III frames at 128 kbit/s and 44100 Hz, then a tag.
+			string mp3 = Path.Combine(NewFolder(), "song.mp3");
+			byte[] frame = new byte[417];
+			frame[0] = 0xFF; frame[1] = 0xFB; frame[2] = 0x90;
+			using (FileStream stream = File.Create(mp3))
+				for (int i = 0; i < 40; i++)
+					stream.Write(frame, 0, frame.Length);
+			using (TagLib.File file = TagLib.File.Create(mp3))
+			{
+				file.Tag.Performers = new[] { "Some Artist" };
+				file.Save();
+			}
+
+			ActionInsertFromMP3Tag action = NewAction<ActionInsertFromMP3Tag>();
+			action.SetFullPathFileName(mp3);
+			action.propInsertFromMP3Tag = ActionInsertFromMP3Tag.MP3TagType.Artist;
+			Assert.Equal("Some Artist - song.mp3", Run(action, " - song.mp3"));
+			action.propInsertFromMP3Tag = ActionInsertFromMP3Tag.MP3TagType.BitRate;
+			Assert.Equal("128 song.mp3", Run(action, " song.mp3"));
+			AssertRoundTrip(action);
+		}
+
+		[Fact]
+		public void InsertFromPictureEXIFTagReadsTheNamedTag()
+		{
+			ActionInsertFromPictureEXIFTag action = NewAction<ActionInsertFromPictureEXIFTag>();
+			action.SetFullPathFileName(Path.Combine("data", "exif.jpg"));
+			action.propInsertPictureEXIFTagType = "Equip Model";
+			Assert.Equal("TestCam.jpg", Run(action, ".jpg"));
+			action.propInsertPictureEXIFTagType = "DTOrig";
+			action.propInsertPositionType = ActionInsert.InsertPositionType.End;
+			Assert.Equal("a 20200102 030405", Run(action, "a "));
+			AssertRoundTrip(action);
+		}
+
+		[Fact]
+		public void TheGridShowsOnlyTheFieldsOfTheInsertType()
+		{
+			ActionInsert action = NewAction<ActionInsert>();
+			action.propInsert = ActionInsert.InsertType.Counter;
+			string[] names = TypeDescriptor.GetConverter(action).GetProperties(action).Cast<PropertyDescriptor>().Select(p => p.Name).ToArray();
+			Assert.Equal(new[] { "propDisplayName", "propInsert", "propInsertPositionType", "propInsertPositionIndex", "propInsertCounterStart", "propInsertCounterEnd", "propInsertCounterStep", "propInsertCounterFormat" }, names);
+
+			action.propInsert = ActionInsert.InsertType.Extension;
+			names = TypeDescriptor.GetConverter(action).GetProperties(action).Cast<PropertyDescriptor>().Select(p => p.Name).ToArray();
+			Assert.Equal(new[] { "propDisplayName", "propInsert", "propInsertExtension" }, names);
+		}
+
+		[Fact]
+		public void WithFrenchInConfigurationTheActionsAreNamedInFrench()
+		{
+			ReadConfiguration("fr");
+			Assert.Equal("Insérer", NewAction<ActionInsert>().propDisplayName);
+			Assert.StartsWith("Action <Changer la casse> avec les paramètres", NewAction<ActionChangeCase>().DisplaySerializeAttributes());
+		}
+	}
+}
