@@ -13,7 +13,10 @@ namespace Installer_Class.Example
         static void Main(string[] args)
         {
             Installer_InnoRename installer = new Installer_InnoRename();
-            installer.Context = new InstallContext(null, args);
+            // Mono's InstallContext(null, args) lowercases the values, so the parameters are set here.
+            installer.Context = new InstallContext();
+            foreach (string arg in args)
+                installer.Context.Parameters[arg.Substring(0, arg.IndexOf('='))] = arg.Substring(arg.IndexOf('=') + 1);
             Hashtable savedState = new Hashtable();
             installer.Install(savedState);
             foreach (DictionaryEntry entry in savedState)

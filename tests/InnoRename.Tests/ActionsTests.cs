@@ -150,6 +150,26 @@ namespace InnoRename.Tests
 		}
 
 		[Fact]
+		public void TheEXIFExtractorTellsAFileThatIsNoPictureFromAMissingOne()
+		{
+			string text = Path.Combine(NewFolder(), "text.jpg");
+			File.WriteAllText(text, "no picture");
+			Assert.ThrowsAny<System.Exception>(() => new Fennovia.EXIF.EXIFextractor(text, "", ""));
+			Assert.True(Fennovia.EXIF.EXIFextractor.ErrorImageFormat);
+			Assert.ThrowsAny<System.Exception>(() => new Fennovia.EXIF.EXIFextractor(text + ".missing", "", ""));
+			Assert.False(Fennovia.EXIF.EXIFextractor.ErrorImageFormat);
+		}
+
+		[Fact]
+		public void UnSerializeRefusesATextWithoutClassName()
+		{
+			string attributes = "Upper";
+			Assert.False(new ActionChangeCase().UnSerializeAttributes(ref attributes));
+			attributes = ";Upper;";
+			Assert.False(new ActionChangeCase().UnSerializeAttributes(ref attributes));
+		}
+
+		[Fact]
 		public void TheGridShowsOnlyTheFieldsOfTheInsertType()
 		{
 			ActionInsert action = NewAction<ActionInsert>();

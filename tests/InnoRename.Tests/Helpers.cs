@@ -12,7 +12,7 @@ namespace InnoRename.Tests
 	{
 		public static string NewFolder()
 		{
-			string folder = Path.Combine(Path.GetTempPath(), "innorename-tests", Guid.NewGuid().ToString("N"));
+			string folder = Path.Combine(Path.GetTempPath(), "InnoRename.Tests", Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(folder);
 			return folder;
 		}

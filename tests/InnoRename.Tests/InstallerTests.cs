@@ -12,7 +12,9 @@ namespace InnoRename.Tests
 		private static string Install(string language, string folder)
 		{
 			Installer_InnoRename installer = new Installer_InnoRename();
-			installer.Context = new InstallContext(null, new[] { "TargetLanguage=" + language, "TargetDir=" + folder });
+			installer.Context = new InstallContext();
+			installer.Context.Parameters["TargetLanguage"] = language;
+			installer.Context.Parameters["TargetDir"] = folder;
 			Hashtable savedState = new Hashtable();
 			installer.Install(savedState);
 			Assert.Equal(language, savedState["TargetLanguage"]);
