@@ -134,8 +134,6 @@ namespace Nevron.UI.WinForm.Controls
 		private readonly NListBox _Owner;
 
 		internal NListBoxItemCollection(NListBox owner) { _Owner = owner; }
-		public int Count { get { return _Owner.BaseItems.Count; } }
-		public NListBoxItem this[int index] { get { return (NListBoxItem)_Owner.BaseItems[index]; } }
 		public void Add(NListBoxItem item) { item.Owner = _Owner; _Owner.BaseItems.Add(item); }
 		public void Clear() { _Owner.BaseItems.Clear(); }
 		public int IndexOf(NListBoxItem item) { return _Owner.BaseItems.IndexOf(item); }
