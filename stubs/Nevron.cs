@@ -111,8 +111,9 @@ namespace Nevron.UI.WinForm.Controls
 			set
 			{
 				_Text = value;
-				if (Index >= 0)
-					Owner.RefreshItemText(Index);
+				int index = Index;
+				if (index >= 0)
+					Owner.RefreshItemText(index);
 			}
 		}
 		public override string ToString() { return _Text; }

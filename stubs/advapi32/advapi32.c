@@ -10,7 +10,7 @@
 
 typedef int BOOL;
 
-int CryptAcquireContext(void **phProv, const char *container, const char *provider, uint32_t type, uint32_t flags)
+BOOL CryptAcquireContext(void **phProv, const char *container, const char *provider, uint32_t type, uint32_t flags)
 {
 	*phProv = malloc(1);
 	return *phProv != NULL;
@@ -46,11 +46,8 @@ BOOL CryptDeriveKey(void *hProv, uint32_t algid, void *hHash, uint32_t flags, vo
 {
 	unsigned char digest[EVP_MAX_MD_SIZE], key[16] = {0};
 	unsigned int size;
-	EVP_MD_CTX *copy = EVP_MD_CTX_new();
 	RC2_KEY *rc2 = malloc(sizeof(RC2_KEY));
-	BOOL ok = copy != NULL && rc2 != NULL && EVP_MD_CTX_copy_ex(copy, (EVP_MD_CTX *)hHash) && EVP_DigestFinal_ex(copy, digest, &size);
-	EVP_MD_CTX_free(copy);
-	if (!ok) {
+	if (rc2 == NULL || !EVP_DigestFinal_ex((EVP_MD_CTX *)hHash, digest, &size)) {
 		free(rc2);
 		return 0;
 	}

@@ -25,7 +25,7 @@ namespace Global
 		/// </summary>
 		public static void Log(string Text)
 		{
-			File.AppendAllText(Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "InnoRename.log"), DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " " + Text + Environment.NewLine);
+			File.AppendAllText(Path.Combine(Application.StartupPath, "InnoRename.log"), DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " " + Text + Environment.NewLine);
 		}
 
 		/// <summary>

@@ -12,7 +12,7 @@ namespace InnoRename
 		[STAThread]
 		static void Main()
 		{
-			FMain.ReadConfiguration(Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "Configuration"));
+			FMain.ReadConfiguration(Path.Combine(Application.StartupPath, "Configuration"));
 			Application.EnableVisualStyles();
 			Application.Run(new FMain());
 		}
