@@ -187,8 +187,8 @@ namespace InnoRename.Tests
 		{
 			ReadConfiguration("fr");
 			Assert.Equal("Insérer", NewAction<ActionInsert>().propDisplayName);
-			Assert.StartsWith("Action <Changer la casse> avec les paramètres", NewAction<ActionChangeCase>().DisplaySerializeAttributes());
 			ActionChangeCase action = NewAction<ActionChangeCase>();
+			Assert.StartsWith("Action <Changer la casse> avec les paramètres", action.DisplaySerializeAttributes());
 			Assert.Equal("Casse", TypeDescriptor.GetConverter(action).GetProperties(action)["propCase"].DisplayName);
 		}
 	}
