@@ -44,10 +44,21 @@ namespace InnoRename.Tests
 			action.Init();
 			Assert.Equal(new[] { "0a", "40a", "80a", "100a", "100a" }, Enumerable.Range(0, 5).Select(i => Run(action, "a")).ToArray());
 			AssertRoundTrip(action);
+			action.propInsertCounterEnd = 40000;
+			AssertRoundTrip(action);
 		}
 
 		[Fact]
-		public void InsertAtACustomPositionIsClampedToTheLastCharacter()
+		public void InsertDateTimeGivesTheAfternoonHourOnTheTwentyFourHourClock()
+		{
+			ActionInsert action = NewAction<ActionInsert>();
+			action.propInsert = ActionInsert.InsertType.DateTime;
+			action.propInsertDateTime = new System.DateTime(2000, 8, 17, 16, 32, 32);
+			Assert.Equal("16h32ma", Run(action, "a"));
+		}
+
+		[Fact]
+		public void InsertAtACustomPositionPastTheEndAppends()
 		{
 			ActionInsert action = NewAction<ActionInsert>();
 			action.propInsertString = "X";
@@ -55,7 +66,11 @@ namespace InnoRename.Tests
 			action.propInsertPositionIndex = 2;
 			Assert.Equal("abXcd", Run(action, "abcd"));
 			action.propInsertPositionIndex = 10;
-			Assert.Equal("abcXd", Run(action, "abcd"));
+			Assert.Equal("abcdX", Run(action, "abcd"));
+			AssertRoundTrip(action);
+			action.propInsertString = "a;b%3B";
+			action.propInsertExtension = "c;d";
+			action.propInsertCharASCIICode = (byte)';';
 			AssertRoundTrip(action);
 		}
 
@@ -77,6 +92,43 @@ namespace InnoRename.Tests
 			action.propDeleteOccurenceNumber = 2;
 			Assert.Equal("bnna", Run(action, "banana"));
 			AssertRoundTrip(action);
+			action.propDeleteString = "a;b";
+			action.propDeleteCharASCIICode = (byte)';';
+			action.propDeletePositionIndexEnd = 40000;
+			AssertRoundTrip(action);
+		}
+
+		[Fact]
+		public void DeleteStopsBeforeItsPatternAndLeavesANameWithoutIt()
+		{
+			ActionDelete action = NewAction<ActionDelete>();
+			action.propDelete = ActionDelete.DeleteType.String;
+			action.propDeleteString = "a";
+			action.propDeletePositionType = ActionDelete.DeletePositionType.AfterFirstPattern;
+			Assert.Equal("bnn", Run(action, "banana"));
+			action.propDeletePositionPatternStart = "-";
+			Assert.Equal("banana", Run(action, "banana"));
+			action.propDeletePositionType = ActionDelete.DeletePositionType.BeforeFistPattern;
+			action.propDeletePositionPatternEnd = "-";
+			Assert.Equal("banana", Run(action, "banana"));
+			Assert.Equal("", Run(action, ""));
+
+			action.propDelete = ActionDelete.DeleteType.Spaces;
+			action.propDeletePositionPatternEnd = " -";
+			Assert.Equal("ab - c", Run(action, "a b - c"));
+		}
+
+		[Fact]
+		public void DeleteSpecialCharactersKeepsTheChosenCharacters()
+		{
+			ActionDelete action = NewAction<ActionDelete>();
+			action.propDelete = ActionDelete.DeleteType.SpecialCharacters;
+			action.propDeleteSpecialCharacters = "Keep only letters";
+			Assert.Equal("Filenamextxt", Run(action, "File-name 2^x.txt"));
+			action.propDeleteSpecialCharacters = "Keep numbers and letters";
+			Assert.Equal("Filename2xtxt", Run(action, "File-name 2^x.txt"));
+			action.propDeleteSpecialCharacters = "Keep numbers, letters and '*', '-', '+', '$', '&', '#', ','";
+			Assert.Equal("File-name2xtxt", Run(action, "File-name 2^x.txt"));
 		}
 
 		[Fact]
@@ -97,9 +149,26 @@ namespace InnoRename.Tests
 		}
 
 		[Fact]
+		public void CleanWithoutTheDictionaryKeepsTheWords()
+		{
+			string dictionary = Path.Combine(System.Windows.Forms.Application.StartupPath, "Dictionnary.txt");
+			File.Move(dictionary, dictionary + ".away");
+			try
+			{
+				ActionClean action = NewAction<ActionClean>();
+				action.Init();
+				Assert.Equal("The Movie DVDRip", Run(action, "The.Movie.DVDRip"));
+			}
+			finally
+			{
+				File.Move(dictionary + ".away", dictionary);
+			}
+		}
+
+		[Fact]
 		public void RenameFromFileGivesTheNamesInOrderThenFalse()
 		{
-			string names = Path.Combine(NewFolder(), "names.txt");
+			string names = Path.Combine(NewFolder(), "names;1.txt");
 			File.WriteAllLines(names, new[] { "first.txt", "", " second.txt " });
 			ActionRenameFromFile action = NewAction<ActionRenameFromFile>();
 			action.propRenameFromFileExternalFileName = names;
@@ -146,6 +215,8 @@ namespace InnoRename.Tests
 			action.propInsertPictureEXIFTagType = "DTOrig";
 			action.propInsertPositionType = ActionInsert.InsertPositionType.End;
 			Assert.Equal("a 20200102 030405", Run(action, "a "));
+			action.propInsertPictureEXIFTagType = "Gps Latitude";
+			Assert.Equal("a ", Run(action, "a "));
 			AssertRoundTrip(action);
 		}
 

@@ -120,6 +120,8 @@ namespace Actions
 				+ "'" + ps_ReplaceDotBySpace + "'" + " "
 				+ "'" + ps_RemoveSpaceInExcess + "'" + " "
 				+ "'" + ps_RemoveTextIntoParenthesis + "'" + " "
+				+ "'" + ps_RemoveTextFromDictionnary + "'" + " "
+				+ "'" + ps_RemoveTextAfterDictionnary + "'" + " "
 				+ "'" + ps_RemoveYearsNumbers + "'";
 		}
 
@@ -150,14 +152,14 @@ namespace Actions
 		{
 			base.Init();
 
-			//read the _DICTIONNARY
+			//read the _DICTIONNARY; without it the list stays empty
+			_DistionnaryList = new ArrayList();
 			if (System.IO.File.Exists(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Application.ExecutablePath), _DICTIONNARY)))
 			{
 				System.IO.TextReader tr_data = new StreamReader(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Application.ExecutablePath), _DICTIONNARY));
 				try
 				{
 					string ps_data = "";
-					_DistionnaryList = new ArrayList();
 					while(ps_data != null)
 					{
 						ps_data = tr_data.ReadLine();
@@ -202,8 +204,8 @@ namespace Actions
 					string ps_data_lc = ps_data.ToLower();
 					string ps_word_lc = ps_word.ToLower().Trim();
 
-					Match m = Regex.Match(ps_data_lc, "\\b" + ps_word_lc + "\\b");
-					if (m.Index > 0)
+					Match m = Regex.Match(ps_data_lc, "\\b" + Regex.Escape(ps_word_lc) + "\\b");
+					if (m.Success)
 					{
 						if (_RemoveTextAfterDictionnary == true)
 							ps_data = ps_data.Remove(m.Index);

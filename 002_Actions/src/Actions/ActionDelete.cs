@@ -24,9 +24,9 @@ namespace Actions
 		// SpecialCharactersLookup Array
 		string[,] _SpecialCharactersLookup = {
 			{"[^0-9]", "Keep only numbers"},
-			{"[^a-dA-Z]", "Keep only letters"},
-			{"[^0-9][^a-dA-Z]", "Keep numbers and letters"},
-			{"[^0-9][^a-dA-Z][^*^-^+^$^&^#^,]", "Keep numbers, letters and '*', '-', '+', '$', '&', '#', ','"}
+			{"[^a-zA-Z]", "Keep only letters"},
+			{"[^0-9a-zA-Z]", "Keep numbers and letters"},
+			{"[^0-9a-zA-Z*\\-+$&#,]", "Keep numbers, letters and '*', '-', '+', '$', '&', '#', ','"}
 		};
 		/// <summary>
 		/// Static so the nested SpecialCharactersConverter, which has no instance, can hand the
@@ -141,7 +141,8 @@ namespace Actions
 			_CharASCIICode = (Byte)32;
 			// The default must be an exact pattern from the lookup, or the display loops would not
 			// stop on a match.
-			_SpecialCharacters = "[^0-9][^a-dA-Z]";
+			_SpecialCharacters = "[^0-9a-zA-Z]";
+			_DeletePositionPatternStart = "";
 			_DeletePositionPatternEnd = "";
 			_IgnoreCase = true;
 			_OccurenceNumber = 1;
@@ -166,17 +167,17 @@ namespace Actions
 			string Result;
 
 			// The fields go out in a fixed order, each ended by ';'. UnSerializeAttributes reads
-			// them back in this same order, so both methods must change together. No field may
-			// contain ';', because the reader splits on the first one.
+			// them back in this same order, so both methods must change together. The text fields
+			// and the char are escaped, because the reader splits on the first ';'.
 			Result = base.SerializeAttributes() +
-				_DeleteString + ";" +
-				Convert.ToChar(_CharASCIICode) +  ";" +
+				EscapeField(_DeleteString) + ";" +
+				EscapeField(Convert.ToString(Convert.ToChar(_CharASCIICode))) +  ";" +
 				_SpecialCharacters + ";" +
 				System.Enum.GetName(typeof(DeleteType), _DeleteType) + ";" +
 				System.Enum.GetName(typeof(DeletePositionType), _DeletePositionType) + ";" +
 				System.Enum.GetName(typeof(DeleteOccurenceType), _DeleteOccurenceType) + ";" +
-				_DeletePositionPatternStart + ";" +
-				_DeletePositionPatternEnd + ";" +
+				EscapeField(_DeletePositionPatternStart) + ";" +
+				EscapeField(_DeletePositionPatternEnd) + ";" +
 				Convert.ToString(_DeletePositionIndexStart) + ";" +
 				Convert.ToString(_DeletePositionIndexEnd) + ";" +
 				Convert.ToString(_IgnoreCase) + ";" +
@@ -194,14 +195,14 @@ namespace Actions
 			if(!base.UnSerializeAttributes(ref Attributes))
 				return false;
 			/////////////////
-			_DeleteString = Attributes.Substring(0,Attributes.IndexOf(";"));
+			_DeleteString = UnEscapeField(Attributes.Substring(0,Attributes.IndexOf(";")));
 			// Each step cuts off the field just read, plus its ';', so the next field always
 			// starts at index 0.
 			Attributes = Attributes.Remove(0,Attributes.IndexOf(";") + 1);
 
 			// Convert.ToChar(string) needs exactly one character. This matches what
 			// SerializeAttributes writes for the code.
-			_CharASCIICode = (byte)Convert.ToChar(Attributes.Substring(0,Attributes.IndexOf(";")));
+			_CharASCIICode = (byte)Convert.ToChar(UnEscapeField(Attributes.Substring(0,Attributes.IndexOf(";"))));
 			Attributes = Attributes.Remove(0,Attributes.IndexOf(";") + 1);
 
 			_SpecialCharacters = Attributes.Substring(0,Attributes.IndexOf(";"));
@@ -217,24 +218,22 @@ namespace Actions
 			_DeleteOccurenceType = (DeleteOccurenceType) System.Enum.Parse(typeof(DeleteOccurenceType), Attributes.Substring(0,Attributes.IndexOf(";")), true);
 			Attributes = Attributes.Remove(0,Attributes.IndexOf(";") + 1);
 
-			_DeletePositionPatternStart = Attributes.Substring(0,Attributes.IndexOf(";"));
+			_DeletePositionPatternStart = UnEscapeField(Attributes.Substring(0,Attributes.IndexOf(";")));
 			Attributes = Attributes.Remove(0,Attributes.IndexOf(";") + 1);
 
-			_DeletePositionPatternEnd = Attributes.Substring(0,Attributes.IndexOf(";"));
+			_DeletePositionPatternEnd = UnEscapeField(Attributes.Substring(0,Attributes.IndexOf(";")));
 			Attributes = Attributes.Remove(0,Attributes.IndexOf(";") + 1);
 			
-			// ToInt16 limits the stored positions and count to the short range. Larger values
-			// written by the serializer throw here.
-			_DeletePositionIndexStart = Convert.ToInt16(Attributes.Substring(0,Attributes.IndexOf(";")));
+			_DeletePositionIndexStart = Convert.ToInt32(Attributes.Substring(0,Attributes.IndexOf(";")));
 			Attributes = Attributes.Remove(0,Attributes.IndexOf(";") + 1);
 
-			_DeletePositionIndexEnd = Convert.ToInt16(Attributes.Substring(0,Attributes.IndexOf(";")));
+			_DeletePositionIndexEnd = Convert.ToInt32(Attributes.Substring(0,Attributes.IndexOf(";")));
 			Attributes = Attributes.Remove(0,Attributes.IndexOf(";") + 1);
 
 			_IgnoreCase = Convert.ToBoolean(Attributes.Substring(0,Attributes.IndexOf(";")));
 			Attributes = Attributes.Remove(0,Attributes.IndexOf(";") + 1);
 
-			_OccurenceNumber = Convert.ToInt16(Attributes.Substring(0,Attributes.IndexOf(";")));
+			_OccurenceNumber = Convert.ToInt32(Attributes.Substring(0,Attributes.IndexOf(";")));
 			Attributes = Attributes.Remove(0,Attributes.IndexOf(";") + 1);
 			return true;
 		}
@@ -498,6 +497,17 @@ namespace Actions
 		} 
 		//--------------------------------------------------------------------
 
+		/// <summary>
+		/// The index just after the start pattern found at PatternIndex. A pattern that the name
+		/// does not hold gives the name's length, past its end.
+		/// </summary>
+		private int AfterStartPattern(string NameValue, int PatternIndex)
+		{
+			if (PatternIndex < 0)
+				return NameValue.Length;
+			return PatternIndex + _DeletePositionPatternStart.Length;
+		}
+
 		private void ParseSubString(ref string NameValue, string ValueToDelete)
 		{
 			int 
@@ -523,16 +533,15 @@ namespace Actions
 					// AfterFirstPattern 
 				case DeletePositionType.AfterFirstPattern:
 						
-					// When the pattern is missing, IndexOf returns -1, so StartIndex becomes the
-					// pattern length minus 1. For a one-character pattern that is 0.
-					StartIndex = NameValue.IndexOf(_DeletePositionPatternStart, SC) + _DeletePositionPatternStart.Length;
+					// When the pattern is missing, StartIndex is past the end of the name.
+					StartIndex = AfterStartPattern(NameValue, NameValue.IndexOf(_DeletePositionPatternStart, SC));
 					EndIndex = NameValueLength;
 					break;
 					
 					// AfterLastPattern 
 				case DeletePositionType.AfterLastPattern:
 						
-					StartIndex = NameValue.LastIndexOf(_DeletePositionPatternStart,SC) + _DeletePositionPatternStart.Length;
+					StartIndex = AfterStartPattern(NameValue, NameValue.LastIndexOf(_DeletePositionPatternStart,SC));
 					EndIndex = NameValueLength;
 					break;
 					
@@ -545,15 +554,15 @@ namespace Actions
 					// BeforeFistPattern 
 				case DeletePositionType.BeforeFistPattern:
 					StartIndex = 0;
-					// For Before types, EndIndex is the pattern's own start and is inclusive, so
-					// the pattern's first character lies inside the range.
-					EndIndex = NameValue.IndexOf(_DeletePositionPatternEnd, SC);
+					// EndIndex is inclusive, so it stops just before the pattern. A missing pattern
+					// gives -2, an empty range.
+					EndIndex = NameValue.IndexOf(_DeletePositionPatternEnd, SC) - 1;
 					break;
 
 					// BeforeLastPattern 
 				case DeletePositionType.BeforeLastPattern:
 					StartIndex = 0;
-					EndIndex = NameValue.LastIndexOf(_DeletePositionPatternEnd, SC);
+					EndIndex = NameValue.LastIndexOf(_DeletePositionPatternEnd, SC) - 1;
 					break;
 
 					// BeforePosition 
@@ -564,28 +573,26 @@ namespace Actions
 
 					// BetweenFirstPatternAndPosition
 				case DeletePositionType.BetweenFirstPatternAndPosition:
-					StartIndex = NameValue.IndexOf(_DeletePositionPatternStart, SC) + _DeletePositionPatternStart.Length;
+					StartIndex = AfterStartPattern(NameValue, NameValue.IndexOf(_DeletePositionPatternStart, SC));
 					EndIndex = _DeletePositionIndexEnd;
 					break;
 					
 					// BetweenLastPatternAndPosition
 				case DeletePositionType.BetweenLastPatternAndPosition:
-					StartIndex = NameValue.LastIndexOf(_DeletePositionPatternStart, SC) + _DeletePositionPatternStart.Length;
+					StartIndex = AfterStartPattern(NameValue, NameValue.LastIndexOf(_DeletePositionPatternStart, SC));
 					EndIndex = _DeletePositionIndexEnd;
 					break;
 					
-					// BetweenPositionAndFirstPattern WARNING  
+					// BetweenPositionAndFirstPattern
 				case DeletePositionType.BetweenPositionAndFirstPattern:
 					StartIndex =  _DeletePositionIndexStart;
-					// Adding the pattern length puts EndIndex one past the pattern. The clamps
-					// below bring it back inside the name.
-					EndIndex = NameValue.IndexOf(_DeletePositionPatternEnd, SC) + _DeletePositionPatternEnd.Length;
+					EndIndex = NameValue.IndexOf(_DeletePositionPatternEnd, SC) - 1;
 					break;
 					
-					// BetweenPositionAndLastPattern WARNING
+					// BetweenPositionAndLastPattern
 				case DeletePositionType.BetweenPositionAndLastPattern:
 					StartIndex =_DeletePositionIndexStart;
-					EndIndex = NameValue.LastIndexOf(_DeletePositionPatternEnd, SC) + _DeletePositionPatternEnd.Length;
+					EndIndex = NameValue.LastIndexOf(_DeletePositionPatternEnd, SC) - 1;
 					break;
 					
 					// BetweenPositions 
@@ -596,14 +603,14 @@ namespace Actions
 					
 					// BetweenFirstAndLastPatterns 
 				case DeletePositionType.BetweenFirstAndLastPatterns:
-					StartIndex = NameValue.IndexOf(_DeletePositionPatternStart, SC) + _DeletePositionPatternStart.Length;
-					EndIndex = NameValue.LastIndexOf(_DeletePositionPatternEnd, SC);
+					StartIndex = AfterStartPattern(NameValue, NameValue.IndexOf(_DeletePositionPatternStart, SC));
+					EndIndex = NameValue.LastIndexOf(_DeletePositionPatternEnd, SC) - 1;
 					break;
 
 					// BetweenTwoFirstPatterns 
 				case DeletePositionType.BetweenTwoFirstPatterns:
-					StartIndex = NameValue.IndexOf(_DeletePositionPatternStart, SC) + _DeletePositionPatternStart.Length;
-					EndIndex = NameValue.IndexOf(_DeletePositionPatternEnd, SC);
+					StartIndex = AfterStartPattern(NameValue, NameValue.IndexOf(_DeletePositionPatternStart, SC));
+					EndIndex = NameValue.IndexOf(_DeletePositionPatternEnd, SC) - 1;
 					break;
 					
 					// Everywhere 
@@ -614,13 +621,13 @@ namespace Actions
 
 			}
 			
-			// The clamps keep Substring inside the string. If the start would pass the end, the
-			// start moves back to the end, which leaves a one-character range.
+			// A range that starts past the end of the name or past its own end is empty, and the
+			// name stays as it is. The clamp keeps Substring inside the string.
 			if (StartIndex > NameValueLength) 
-				StartIndex = NameValueLength;
+				return;
 
 			if (StartIndex > EndIndex)
-				StartIndex = EndIndex;
+				return;
 
 			if (EndIndex > NameValueLength) 
 				EndIndex = NameValueLength;

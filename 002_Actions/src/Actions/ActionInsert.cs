@@ -64,7 +64,7 @@ namespace Actions
             // Each row pairs a .NET format string with the sample text shown in the grid. The
             // property getters and setters search this table by exact string match, so sample
             // texts must stay unique and any stored format must appear in column 0.
-            ActionInsert._DateTimeFormatLookup = new string[,] { { @"hh\hmm\m", "16h32m" }, { @"hh\hmm\mss\s", "16h32m32s" }, { "dd-MM-yyyy", "08-17-2000" }, { @"dd-MM-yyyy hh\hmm\m", "08-17-2000 16h32m" }, { @"dd-MM-yyyy hh\hmm\mss\s", "08-17-2000 16h32m32s" }, { @"yyyy-MM-ddThh\hmm\mss\s", "2000-08-17T16h32m32s" }, { "y", "august, 2000" }, { "m", "august 17" }, { @"ddd, MMM d \'yy", "thu, aug 17 '00" }, { "dddd, MMMM dd", "thursday, august 17" }, { "dddd, MMMM dd, yyyy", "thursday, august 17, 2000" }, { @"dddd, MMMM dd, yyyy hh\hmm\m", "thursday, august 17, 2000 16h32m" }, { @"dddd, MMMM dd, yyyy hh\hmm\mss\s", "thursday, august 17, 2000 16h32m32s" }, { @"ddd, dd MMM yyyy hh\hmm\mss\s G\MT", "thu, 17 aug 2000 23h32m32s GMT" }, { "M/yy", "8-00" }, { "dd-MM-yy", "17-08-00" } };
+            ActionInsert._DateTimeFormatLookup = new string[,] { { @"HH\hmm\m", "16h32m" }, { @"HH\hmm\mss\s", "16h32m32s" }, { "dd-MM-yyyy", "08-17-2000" }, { @"dd-MM-yyyy HH\hmm\m", "08-17-2000 16h32m" }, { @"dd-MM-yyyy HH\hmm\mss\s", "08-17-2000 16h32m32s" }, { @"yyyy-MM-ddTHH\hmm\mss\s", "2000-08-17T16h32m32s" }, { "y", "august, 2000" }, { "m", "august 17" }, { @"ddd, MMM d \'yy", "thu, aug 17 '00" }, { "dddd, MMMM dd", "thursday, august 17" }, { "dddd, MMMM dd, yyyy", "thursday, august 17, 2000" }, { @"dddd, MMMM dd, yyyy HH\hmm\m", "thursday, august 17, 2000 16h32m" }, { @"dddd, MMMM dd, yyyy HH\hmm\mss\s", "thursday, august 17, 2000 16h32m32s" }, { @"ddd, dd MMM yyyy HH\hmm\mss\s G\MT", "thu, 17 aug 2000 23h32m32s GMT" }, { "M/yy", "8-00" }, { "dd-MM-yy", "17-08-00" } };
             ActionInsert._CounterFormatLookup = new string[,] { { "d", "Decimal number" }, { "d1", "1" }, { "d2", "01" }, { "d3", "001" }, { "d4", "0001" }, { "d5", "00001" }, { "d6", "000001" }, { "d7", "0000001" }, { "x", "Hexadecimal lower case" }, { "X", "Hexadecimal upper case" }, { "x1", "a" }, { "x2", "3a" }, { "x3", "03a" }, { "x4", "003a" }, { "x5", "0003a" }, { "x6", "00003a" }, { "x7", "000003a" }, { "X1", "A" }, { "X2", "3A" }, { "X3", "03A" }, { "X4", "003A" }, { "X5", "0003A" }, { "X6", "00003A" }, { "X7", "000003A" }, { "0,0", "1,000 Thousand separator" }, { "0-0", "1-3" }, { "0-0-0", "1-3-5" }, { "0-0-0-0", "0-1-3-5" }, { "0-0-0-0-0", "0-0-1-3-5" }, { "00-00", "01-03" }, { "00-00-00", "01-03-05" }, { "00-00-00-00", "00-01-03-05" }, { "00-00-00-00-00", "00-00-10-30-05" }, { "000-000", "001-003" }, { "000-000-000", "001-003-005" }, { "000-000-000-000", "000-001-003-005" } };
 		}
 
@@ -94,9 +94,8 @@ namespace Actions
         public override string SerializeAttributes()
         {
             // Field order here must match UnSerializeAttributes exactly, and each field ends with
-            // ';'. A ';' inside _String, _Extension or a format string would shift every later
-            // field when read back.
-            return (base.SerializeAttributes() + Enum.GetName(typeof(InsertType), _InsertType) + ";" + _Date.ToString() + ";" + _DateTimeFormat + ";" + Enum.GetName(typeof(InsertPositionType), _PositionKind) + ";" + Convert.ToString(_CustomPositionIndex) + ";" + Convert.ToString(_Number) + ";" + Convert.ToString(_CounterStart) + ";" + Convert.ToString(_CounterEnd) + ";" + Convert.ToString(_CounterStep) + ";" + _CounterFormat + ";" + _String + ";" + Convert.ToChar(_CharASCIICode) + ";" + _Extension + ";");
+            // ';'. The text fields and the char are escaped, so a ';' in them does not end them.
+            return (base.SerializeAttributes() + Enum.GetName(typeof(InsertType), _InsertType) + ";" + _Date.ToString() + ";" + _DateTimeFormat + ";" + Enum.GetName(typeof(InsertPositionType), _PositionKind) + ";" + Convert.ToString(_CustomPositionIndex) + ";" + Convert.ToString(_Number) + ";" + Convert.ToString(_CounterStart) + ";" + Convert.ToString(_CounterEnd) + ";" + Convert.ToString(_CounterStep) + ";" + _CounterFormat + ";" + EscapeField(_String) + ";" + EscapeField(Convert.ToString(Convert.ToChar(_CharASCIICode))) + ";" + EscapeField(_Extension) + ";");
         }
 
 		public override bool UnSerializeAttributes (ref string Attributes)
@@ -115,27 +114,25 @@ namespace Actions
 			Attributes = Attributes.Remove(0,(Attributes.IndexOf(";")+1));
 			_PositionKind = (InsertPositionType)Enum.Parse(typeof(InsertPositionType), Attributes.Substring(0,Attributes.IndexOf(";")), true);
 			Attributes = Attributes.Remove(0,(Attributes.IndexOf(";")+1));
-			// Convert.ToInt16 limits these values to -32768..32767 on load even though the fields
-			// are int. A larger saved value throws here.
-			_CustomPositionIndex = Convert.ToInt16(Attributes.Substring(0,Attributes.IndexOf(";")));
+			_CustomPositionIndex = Convert.ToInt32(Attributes.Substring(0,Attributes.IndexOf(";")));
 			Attributes = Attributes.Remove(0,(Attributes.IndexOf(";")+1));
-			_Number = Convert.ToInt16(Attributes.Substring(0,Attributes.IndexOf(";")));
+			_Number = Convert.ToInt32(Attributes.Substring(0,Attributes.IndexOf(";")));
 			Attributes = Attributes.Remove(0,(Attributes.IndexOf(";")+1));
-			_CounterStart = Convert.ToInt16(Attributes.Substring(0,Attributes.IndexOf(";")));
+			_CounterStart = Convert.ToInt32(Attributes.Substring(0,Attributes.IndexOf(";")));
 			Attributes = Attributes.Remove(0,(Attributes.IndexOf(";")+1));
-			_CounterEnd = Convert.ToInt16(Attributes.Substring(0,Attributes.IndexOf(";")));
+			_CounterEnd = Convert.ToInt32(Attributes.Substring(0,Attributes.IndexOf(";")));
 			Attributes = Attributes.Remove(0,(Attributes.IndexOf(";")+1));
-			_CounterStep = Convert.ToInt16(Attributes.Substring(0,Attributes.IndexOf(";")));
+			_CounterStep = Convert.ToInt32(Attributes.Substring(0,Attributes.IndexOf(";")));
 			Attributes = Attributes.Remove(0,(Attributes.IndexOf(";")+1));
 			_CounterFormat = Attributes.Substring(0,Attributes.IndexOf(";"));
 			Attributes = Attributes.Remove(0,(Attributes.IndexOf(";")+1));
-			_String = Attributes.Substring(0,Attributes.IndexOf(";"));
+			_String = UnEscapeField(Attributes.Substring(0,Attributes.IndexOf(";")));
 			Attributes = Attributes.Remove(0,(Attributes.IndexOf(";")+1));
 			// The char code is saved as the character itself, so only its first character is read
 			// back. For example, code 64 is written as one character and cast back to byte 64.
-			_CharASCIICode = (byte)Convert.ToChar(Attributes.Substring(0,Attributes.IndexOf(";"))[0]);
+			_CharASCIICode = (byte)Convert.ToChar(UnEscapeField(Attributes.Substring(0,Attributes.IndexOf(";")))[0]);
 			Attributes = Attributes.Remove(0,(Attributes.IndexOf(";")+1));
-			_Extension = Attributes.Substring(0,Attributes.IndexOf(";"));
+			_Extension = UnEscapeField(Attributes.Substring(0,Attributes.IndexOf(";")));
 			Attributes = Attributes.Remove(0,(Attributes.IndexOf(";")+1));
 			return true;
 		}
@@ -285,11 +282,10 @@ namespace Actions
 					break;
 				case (InsertPositionType.CustomPosition):
 					int LocalCustomPositionIndex=_CustomPositionIndex;
-					// An index past the end is clamped to the last character, so the text goes
-					// before it rather than being appended. An empty name gives -1, and Insert
-					// then throws. A negative index is not clamped.
+					// An index past the end is clamped to the end, so the text is appended. A
+					// negative index is not clamped.
 					if (_CustomPositionIndex >= Name.Length)
-						LocalCustomPositionIndex = Name.Length-1;
+						LocalCustomPositionIndex = Name.Length;
 					Name = Name.Insert(LocalCustomPositionIndex,TempString);
 					break;
 			}

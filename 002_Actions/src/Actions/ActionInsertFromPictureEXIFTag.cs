@@ -353,8 +353,7 @@ namespace Actions
 		{
 			try
 			{
-				// Each call builds a new extractor for the current file. Any result from an
-				// earlier file is replaced only when construction succeeds.
+				// Each call builds a new extractor for the current file.
 				_EXIFextractor = new EXIFextractor(_FullPathFileName, String.Empty, String.Empty);
 			} 
 			catch (Exception ex)
@@ -369,13 +368,14 @@ namespace Actions
 					Global.GlobalApp.ShowDialog("", string.Format(_ResourceManager.GetString("txtIDDialog_Msg_34", _Culture), Name) + "<br/>" + _FullPathFileName + Global.GlobalApp.ErrorCode(26), NSystemImages.Error);
 
 				Global.GlobalApp.Log(ex.ToString());
-				// Lets the dialog repaint before the batch goes on. Execution still falls through
-				// to the loop below.
+				// Lets the dialog repaint before the batch goes on; this file keeps its name.
 				Application.DoEvents();
+				return false;
 			}
 
-			// The first pair whose name equals the stored tag wins. If none matches, _String keeps
-			// its previous value and that value is inserted.
+			// The first pair whose name equals the stored tag wins. If none matches, nothing is
+			// inserted.
+			_String = String.Empty;
 			foreach (Pair lPair in _EXIFextractor)
 			{				
 				if (lPair.First.ToString() == _PictureEXIFTagType)

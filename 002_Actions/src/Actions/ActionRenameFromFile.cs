@@ -43,7 +43,7 @@ namespace Actions
 		/// <returns> A string containing the serialize attribut </returns>
 		public override string SerializeAttributes()
 		{	
-			return base.SerializeAttributes() + _ExternalFileName + ";";
+			return base.SerializeAttributes() + EscapeField(_ExternalFileName) + ";";
 		}
 
 		/// <summary>
@@ -56,7 +56,7 @@ namespace Actions
 			if (base.UnSerializeAttributes(ref Attributes) == false)
 				return false;
 
-			_ExternalFileName = Attributes.Substring(0, Attributes.IndexOf(";"));
+			_ExternalFileName = UnEscapeField(Attributes.Substring(0, Attributes.IndexOf(";")));
 			Attributes = Attributes.Remove(0, Attributes.IndexOf(";") + 1);
 			
 			return true;

@@ -67,6 +67,20 @@ namespace Actions
             return true;
         }
 
+        /// <summary>
+        /// A ';' inside a text field would end it early, so the derived classes write their text
+        /// fields with '%' as "%25" and ';' as "%3B", and read them back through UnEscapeField.
+        /// </summary>
+        protected static string EscapeField(string Field)
+        {
+            return Field.Replace("%", "%25").Replace(";", "%3B");
+        }
+
+        protected static string UnEscapeField(string Field)
+        {
+            return Field.Replace("%3B", ";").Replace("%25", "%");
+        }
+
         public virtual BaseAction Clone()
         {
             // The runtime type must have a public parameterless constructor. Derived Clone

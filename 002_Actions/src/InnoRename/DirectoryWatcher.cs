@@ -11,6 +11,7 @@ namespace InnoRename
 		public ArrayList NewFileList;
 		private System.Timers.Timer RefreshTimer;
 		string DirectoryPathToWatch;
+		bool Paused;
 
 		public DirectoryWatcher(String DirectoryPath)
 		{
@@ -71,16 +72,18 @@ namespace InnoRename
 				}
 			}
 
-			RefreshTimer.Enabled = true;
+			RefreshTimer.Enabled = !Paused;
 		}
 
 		public void DirectoryWatcherPause()
 		{
+			Paused = true;
 			RefreshTimer.Enabled = false;
 		}
 
 		public void DirectoryWatcherResume()
 		{
+			Paused = false;
 			RefreshTimer.Enabled = true;
 		}
 

@@ -95,6 +95,7 @@ namespace InnoRename {
         // Passing false means no exception is thrown when the value is absent.
         rkStartup.DeleteValue("InnoRename", false);
       }
+      rkStartup.Close();
       this.Close();
     }
 
@@ -107,7 +108,7 @@ namespace InnoRename {
 
     private void linkLabelChooseConfigFile_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e) {
 			string sFileName = "";
-      this.openFileDialog.InitialDirectory = System.Windows.Forms.Application.ExecutablePath;
+      this.openFileDialog.InitialDirectory = System.Windows.Forms.Application.StartupPath;
       this.openFileDialog.Title = _ResourceManager.GetString("txtIDDialog_Msg_16", _Culture);
       this.openFileDialog.DefaultExt = "cfg";
       this.openFileDialog.Filter = _ResourceManager.GetString("txtIDDialog_Msg_13", _Culture) + " (*.cfg)|*.cfg|" + _ResourceManager.GetString("txtIDDialog_Msg_14", _Culture) + " (*.*)|*.*";

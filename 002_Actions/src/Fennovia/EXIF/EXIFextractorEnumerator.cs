@@ -17,9 +17,7 @@ namespace Fennovia.EXIF
 
 		public void Reset()
 		{
-			// After Reset, index is null, so MoveNext returns false and enumeration does not
-			// restart.
-			this.index = null;
+			this.index = exifTable.GetEnumerator();
 		}
 
 		public object Current
