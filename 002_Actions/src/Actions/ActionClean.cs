@@ -153,7 +153,7 @@ namespace Actions
 			base.Init();
 
 			//read the _DICTIONNARY; without it the list stays empty
-			_DistionnaryList = new ArrayList();
+			_DictionnaryList = new ArrayList();
 			if (System.IO.File.Exists(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Application.ExecutablePath), _DICTIONNARY)))
 			{
 				System.IO.TextReader tr_data = new StreamReader(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Application.ExecutablePath), _DICTIONNARY));
@@ -165,7 +165,7 @@ namespace Actions
 						ps_data = tr_data.ReadLine();
 						if (ps_data != null) 
 						{
-							_DistionnaryList.Add(ps_data);
+							_DictionnaryList.Add(ps_data);
 						}	
 					}
 				}
@@ -199,7 +199,7 @@ namespace Actions
 				if (_ReplaceDotBySpace == true)
 					ps_data = Regex.Replace(ps_data, "[\\.\\-_]{1,}", " ");
 
-				foreach(string ps_word in _DistionnaryList)
+				foreach(string ps_word in _DictionnaryList)
 				{
 					string ps_data_lc = ps_data.ToLower();
 					string ps_word_lc = ps_word.ToLower().Trim();
@@ -355,6 +355,6 @@ namespace Actions
 		/// <summary>
 		/// Array Containing the dictionnary
 		/// </summary>
-		private static ArrayList _DistionnaryList;
+		private static ArrayList _DictionnaryList;
 	}
 }
