@@ -133,9 +133,9 @@ namespace Actions
 					// Splits the name into alternating runs of word and non-word characters.
 					// Concatenating every match rebuilds the whole name, so no character is lost.
 					// For example, "my file.txt" gives "my", " ", "file", ".", "txt".
-					string	ls_usTexte	= "\\w+|\\W+";
+					string	lWordPattern	= "\\w+|\\W+";
 					
-					foreach (Match lMatch in Regex.Matches(Name, ls_usTexte))
+					foreach (Match lMatch in Regex.Matches(Name, lWordPattern))
 					{				
 						string lString2 = lMatch.ToString();
 
@@ -156,9 +156,9 @@ namespace Actions
 				case CaseType.WordFirstLetterUpper:				
 				{
 					string	lString		= "";
-					string	ls_usTexte	= "\\w+|\\W+";
+					string	lWordPattern	= "\\w+|\\W+";
 					
-					foreach (Match lMatch in Regex.Matches(Name, ls_usTexte))
+					foreach (Match lMatch in Regex.Matches(Name, lWordPattern))
 					{				
 						string lString2 = lMatch.ToString();
 
