@@ -141,11 +141,10 @@ namespace Actions
 		{
             string Options = "";
 			string GeneralParameters = "";
-			// Local copies keep the Extension override for display only, leaving the stored
+			// A local copy keeps the Extension override for display only, leaving the stored
 			// position untouched.
-			InsertPositionType loc_depositionkind=_PositionKind;
-			InsertType loc_deinserttype=_InsertType;
-			switch (loc_deinserttype)
+			InsertPositionType PositionKind=_PositionKind;
+			switch (_InsertType)
 			{
 				case (InsertType.DateTime):
                     Options = " = '" + _Date.ToString(_DateTimeFormat) + "'";
@@ -162,20 +161,20 @@ namespace Actions
 				case (InsertType.Extension):
 					// An extension is always appended, whatever position is stored, which matches
 					// Execute.
-					loc_depositionkind = InsertPositionType.End;
+					PositionKind = InsertPositionType.End;
                     Options = " = '." + _Extension + "'";
 					break;
 				case (InsertType.CharASCIICode):
                     Options = " = '" + _CharASCIICode.ToString() + "'";
 					break;
 			}
-			switch (loc_depositionkind)
+			switch (PositionKind)
 			{
 				case (InsertPositionType.CustomPosition):
 					GeneralParameters = " = " + Convert.ToString(_CustomPositionIndex);
 					break;
 			}
-            return (base.DisplaySerializeAttributes() + " " + _ResourceManager.GetString ("txtID_WithParameters", _Culture) + " '" + Enum.GetName(typeof(InsertType), _InsertType) + "' " + Options + " " + _ResourceManager.GetString ("txtID_AtPosition", _Culture) + " <" + Enum.GetName(typeof(InsertPositionType), loc_depositionkind) + "> " + GeneralParameters);
+            return (base.DisplaySerializeAttributes() + " " + _ResourceManager.GetString ("txtID_WithParameters", _Culture) + " '" + Enum.GetName(typeof(InsertType), _InsertType) + "' " + Options + " " + _ResourceManager.GetString ("txtID_AtPosition", _Culture) + " <" + Enum.GetName(typeof(InsertPositionType), PositionKind) + "> " + GeneralParameters);
 		}
 
 		public override BaseAction Clone()
