@@ -138,7 +138,7 @@ namespace Actions
 			// Set default values
 			_DeleteType = DeleteType.Spaces;
 			_DeleteString = "";
-			_CharASCIICode = (Byte)32;
+			_CharASCIICode = 32;
 			// The default must be an exact pattern from the lookup, or the display loops would not
 			// stop on a match.
 			_SpecialCharacters = "[^0-9a-zA-Z]";

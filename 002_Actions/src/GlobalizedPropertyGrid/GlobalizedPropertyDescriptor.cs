@@ -20,7 +20,7 @@ namespace GlobalizedPropertyGrid
 		/// </summary>
 		public
 		GlobalizedPropertyDescriptor(PropertyDescriptor basePropertyDescriptor) : base(
-			(MemberDescriptor) basePropertyDescriptor)
+			basePropertyDescriptor)
 		{
 			this.basePropertyDescriptor = basePropertyDescriptor;
 		}

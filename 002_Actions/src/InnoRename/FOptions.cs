@@ -89,7 +89,7 @@ namespace InnoRename {
       if(InnoRename.FMain.StartWithWindows) {
         // An existing value is left as it is, even if it points at another executable path.
         if(rkStartup.GetValue("InnoRename") == null)
-          rkStartup.SetValue("InnoRename", System.Windows.Forms.Application.ExecutablePath.ToString());
+          rkStartup.SetValue("InnoRename", System.Windows.Forms.Application.ExecutablePath);
       }
       else {
         // Passing false means no exception is thrown when the value is absent.

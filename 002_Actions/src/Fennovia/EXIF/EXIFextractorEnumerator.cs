@@ -12,7 +12,6 @@ namespace Fennovia.EXIF
 		{
 			this.exifTable = exif;
 			Reset();
-			index = exif.GetEnumerator();
 		}
 
 		public void Reset()
