@@ -40,12 +40,12 @@ namespace Installer_Class
             stateSaver.Add("TargetDir", Context.Parameters["TargetDir"].ToString());
             ///Make sure the file has been moved to its proper destination
             string Language_to_Install = Context.Parameters["TargetLanguage"].ToString();
-            string TargetDirection = Context.Parameters["TargetDir"].ToString();
+            string TargetDirectory = Context.Parameters["TargetDir"].ToString();
             //Check to make sure it doesn't fail because the file doesn't exist
-            if (File.Exists(Path.Combine(TargetDirection, "Configuration")) == false)
+            if (File.Exists(Path.Combine(TargetDirectory, "Configuration")) == false)
             { return; }
             ///Open and read from the file the languages setting data
-            string[] Configuration = File.ReadAllLines(Path.Combine(TargetDirection, "Configuration"));
+            string[] Configuration = File.ReadAllLines(Path.Combine(TargetDirectory, "Configuration"));
             // Only "2" picks French. "1", any other value and an empty value all give "en".
             if (Language_to_Install == "1")//English
             {
@@ -59,7 +59,7 @@ namespace Installer_Class
             { Configuration[0] = "en"; }
             // The whole file is rewritten with every line kept as read and only the first line
             // replaced. The file therefore needs at least one line, or the earlier index fails.
-            System.IO.File.WriteAllLines(Path.Combine(TargetDirection, "Configuration"), Configuration);
+            System.IO.File.WriteAllLines(Path.Combine(TargetDirectory, "Configuration"), Configuration);
             return;
         }
     }
