@@ -2,7 +2,7 @@
 # Builds the program and starts it under Mono.
 set -e
 cd "$(dirname "$0")"
-dotnet build 002_Actions/InnoRename.csproj
+dotnet build InnoRename/InnoRename.csproj
 # Mono's fresh registry has no Run key, which the Options dialog writes.
 mkdir -p ~/.mono/registry/CurrentUser/software/microsoft/windows/currentversion/run
-exec mono 002_Actions/bin/Debug/net48/InnoRename.exe
+exec mono InnoRename/bin/Debug/net48/InnoRename.exe
