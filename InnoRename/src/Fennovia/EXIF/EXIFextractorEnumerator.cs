@@ -6,7 +6,7 @@ namespace Fennovia.EXIF
 	class EXIFextractorEnumerator : IEnumerator
 	{
 		Hashtable exifTable;
-		private IDictionaryEnumerator index = null;
+		private IDictionaryEnumerator tableEnumerator = null;
 
 		internal EXIFextractorEnumerator (Hashtable exif)
 		{
@@ -16,7 +16,7 @@ namespace Fennovia.EXIF
 
 		public void Reset()
 		{
-			this.index = exifTable.GetEnumerator();
+			this.tableEnumerator = exifTable.GetEnumerator();
 		}
 
 		public object Current
@@ -25,13 +25,13 @@ namespace Fennovia.EXIF
 			{
 				// Builds a new Pair on each read. It is valid only after MoveNext has returned
 				// true.
-				return (new Pair (index.Key, index.Value));
+				return (new Pair (tableEnumerator.Key, tableEnumerator.Value));
 			}
 		}
 
 		public bool MoveNext()
 		{
-			if (index != null && index.MoveNext())
+			if (tableEnumerator != null && tableEnumerator.MoveNext())
 				return true;
 			return false;
 		}
